@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MMManager : MonoBehaviour 
+{
+	void Start()
+	{
+		AudioController.PlayMusic("bookMusic");
+	}
+}
