@@ -171,8 +171,7 @@ public class GameClock : MonoBehaviour {
 		// 150.
 		float newRT = Mathf.Clamp(lvlClock.RemainingTime + amount, 0, lvlClock.Time);
 		SetLvlTime(newRT);
-        // Elapsed time moves back by the full amount even when the clamp used less of it.
-        LvlElapsedTime -= amount;
+        LvlElapsedTime -= newRT - AbruptlyChangedOldRT;
 	}
 
 	public void RemoveLvlTime(float amount) {

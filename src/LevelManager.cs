@@ -86,9 +86,7 @@ public class LevelManager : MonoBehaviour {
     }
 
     private void PlayLevelTapped(NotificationCenter.Notification n) {
-        int num = UnityEngine.Random.Range(0, 100);
-        // About 30 percent of starts use night music.
-        if (num < 30) {
+        if (ObjectManager.GameAudioData.useNightMusic) {
             AudioController.PlayMusic("ingameMusicNight");
         }
         else {

@@ -1,4 +1,4 @@
-using LevelControl;
+using static LevelControl;
 using UnityEngine;
 
 /// <summary>

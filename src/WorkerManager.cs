@@ -1,5 +1,5 @@
 using System;
-using LevelControl;
+using static LevelControl;
 using UnityEngine;
 
 /// <summary>

@@ -1,0 +1,5 @@
+/// <summary>
+/// What a bandit does; bandits run these outside this code.
+/// </summary>
+public interface IBanditAction {
+}

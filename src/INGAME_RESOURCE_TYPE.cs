@@ -1,0 +1,6 @@
+public enum INGAME_RESOURCE_TYPE {
+    FOOD,
+    WOOD,
+    GOLD,
+    MANA
+}

@@ -1,0 +1,5 @@
+public enum LEVEL_STAR {
+    NONE,
+    SILVER,
+    GOLD
+}

@@ -1,0 +1,4 @@
+public enum RESOURCE_REFLOW_TYPE {
+    IN,
+    OUT
+}

@@ -1,0 +1,3 @@
+public enum WORKER_ANIMATION_TYPE {
+    WALK
+}

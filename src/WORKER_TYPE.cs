@@ -1,0 +1,6 @@
+public enum WORKER_TYPE {
+    NONE,
+    WORKER,
+    TROLL,
+    ALL
+}
