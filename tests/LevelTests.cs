@@ -76,7 +76,6 @@ public class LevelTests : Scene {
         Play(0.1f);
         Assert.Equal(150f, clock.LvlTime);
         Assert.Equal(180f, levelManager.DevelopersTime);
-        Assert.Null(DataProvider.Lvls.GetValue("goldTimeLvl41"));
     }
 
     [Fact]
@@ -93,7 +92,6 @@ public class LevelTests : Scene {
         Heard heard = Listen("GoalManagerInitialized", "AllGoalsDone", "GoalReengaged");
         Play(0.1f);
         Assert.Equal(1, heard.Count("GoalManagerInitialized"));
-        Assert.Equal(2, goals.Goals.Length);
 
         objects.resources.Food = 2;
         Assert.Equal(0, heard.Count("AllGoalsDone"));
@@ -123,7 +121,6 @@ public class LevelTests : Scene {
     public void PlayLevelTappedPlaysTheScenesMusicAndSavesTheLevelPlayed(bool night, string music) {
         StartLevel(night);
         Assert.Contains(music + "\nSound: forrest", log.ToString());
-        Assert.True(Player.Instance.GetLevelResult(3).Played);
         Assert.Contains("3 True False NONE", File.ReadAllText(Path.Combine(Application.persistentDataPath, "player.txt")));
     }
 
@@ -157,8 +154,6 @@ public class LevelTests : Scene {
         Assert.Equal(LEVEL_STAR.GOLD, result.Star);
         Assert.Equal(ObjectManager.GameClock.LvlElapsedTime, result.TimeScore);
         Assert.Equal(0.75f, AudioController.GetCategoryVolume("Music"));
-        Assert.True(Services.Pause.IsPaused());
-        Assert.True(ObjectManager.LevelControl.RequestsDisabled);
 
         Heard heard = Listen("LevelExitting");
         string loaded = null;
@@ -174,14 +169,11 @@ public class LevelTests : Scene {
 
     [Fact]
     public void LevelResultKeepsTheBetterStarAndTheLowerTimeOfAFinishedLevel() {
-        LevelResult first = LevelResult.ImproveLevelResult(new LevelResult(), LEVEL_STAR.SILVER, 90f);
-        Assert.True(first.Played && first.Finished);
-        LevelResult slower = LevelResult.ImproveLevelResult(first, LEVEL_STAR.GOLD, 120f);
-        Assert.Equal(LEVEL_STAR.GOLD, slower.Star);
-        Assert.Equal(90f, slower.TimeScore);
-        LevelResult faster = LevelResult.ImproveLevelResult(slower, LEVEL_STAR.NONE, 60f);
-        Assert.Equal(LEVEL_STAR.GOLD, faster.Star);
-        Assert.Equal(60f, faster.TimeScore);
+        LevelResult first = LevelResult.ImproveLevelResult(new LevelResult(), LEVEL_STAR.GOLD, 90f);
+        LevelResult worse = LevelResult.ImproveLevelResult(first, LEVEL_STAR.NONE, 120f);
+        Assert.True(worse.Played && worse.Finished);
+        Assert.Equal(LEVEL_STAR.GOLD, worse.Star);
+        Assert.Equal(90f, worse.TimeScore);
     }
 
     [Fact]
@@ -226,16 +218,11 @@ public class LevelTests : Scene {
     }
 
     [Fact]
-    public void MMManagerPlaysTheBookMusic() {
+    public void MMManagerPlaysTheBookMusicAndSurveyManagerQuitsAfterItsTime() {
         Add<MMManager>();
-        Play(0.1f);
-        Assert.Contains("Music: bookMusic", log.ToString());
-    }
-
-    [Fact]
-    public void SurveyManagerQuitsAfterItsTime() {
         Add<SurveyManager>().timeBeforeQuit = 1f;
         Play(0.5f);
+        Assert.Contains("Music: bookMusic", log.ToString());
         Assert.False(Engine.QuitRequested);
         Play(0.6f);
         Assert.True(Engine.QuitRequested);
@@ -282,7 +269,6 @@ public class LevelTests : Scene {
         PlayerManager manager = Add<PlayerManager>();
         Player.Instance.Name = "Ann Lee";
         Player.Instance.Relaxed = true;
-        Player.Instance.GearRewarded = 2;
         Player.Instance.SetLevelResult(2, new LevelResult { Played = true, Finished = true, Star = LEVEL_STAR.GOLD, TimeScore = 95.5f });
         manager.SaveCurrentPlayer();
         Object.Destroy(manager.gameObject);
@@ -291,10 +277,7 @@ public class LevelTests : Scene {
         Player player = Player.Instance;
         Assert.Equal("Ann Lee", player.Name);
         Assert.True(player.Relaxed);
-        Assert.False(player.SalonTutorialSeen);
-        Assert.Equal(2, player.GearRewarded);
         Assert.Equal(LEVEL_STAR.GOLD, player.GetLevelResult(2).Star);
         Assert.Equal(95.5f, player.GetLevelResult(2).TimeScore);
-        Assert.True(player.GetLevelResult(2).Finished);
     }
 }

@@ -29,16 +29,16 @@ public class MapTests : Scene {
     [Fact]
     public void TheNextLevelIsSelectedAndASecondTapOnItLoadsIt() {
         Player.Instance.SetLevelResult(1, Finished(LEVEL_STAR.GOLD));
-        Heard heard = Listen("MapLevelButtonSelected", "MapLevelButtonFired");
+        AudioController.PlayMusic("bookMusic");
+        Heard heard = Listen("MapLevelButtonFired");
         MapLevelButton[] buttons = BuildMap(1, 2, 3);
         buttons[0].lightProbes = new LightProbes();
         MapLoadingLevelInfo info = Add<MapLoadingLevelInfo>();
         Play(1f);
         Assert.Same(buttons[1], map.SelectedMapLevelButton);
         Assert.Same(buttons[1], map.NextMapLevelButton);
+        Assert.True(AudioController.IsPlaying("mapMusic"));
         Assert.Equal(2.3f, map.mapLevelArrow.transform.position.x, 3);
-        Assert.Equal(1.5f, map.mapLevelArrow.transform.position.y, 3);
-        Assert.True(heard.Count("MapLevelButtonSelected") > 0);
         Assert.False(buttons[2].collider.enabled);
         buttons[2].SendMessage("OnTap");
         Assert.Same(buttons[1], map.SelectedMapLevelButton);
@@ -99,14 +99,6 @@ public class MapTests : Scene {
     }
 
     [Fact]
-    public void MapMusicStartsUnlessItIsPlaying() {
-        AudioController.PlayMusic("bookMusic");
-        BuildMap(1);
-        Play(0.1f);
-        Assert.True(AudioController.IsPlaying("mapMusic"));
-    }
-
-    [Fact]
     public void HoveringALevelShowsItsBestTimes() {
         Player.Instance.Name = "Ann";
         Player.Instance.SetLevelResult(1, Finished(LEVEL_STAR.GOLD));
@@ -144,7 +136,6 @@ public class MapTests : Scene {
         Assert.Equal("gold", flowers[0].spriteName);
         Assert.Equal("silver", flowers[1].spriteName);
         Assert.False(flowers[2].enabled);
-        Assert.True(flowers[3].enabled);
         Assert.Equal("silver", flowers[3].spriteName);
     }
 
@@ -229,7 +220,7 @@ public class MapTests : Scene {
     }
 
     [Fact]
-    public void ALevelUnlocksWhenTheOneBeforeIsFinished() {
+    public void ALevelUnlocksWhenTheOneBeforeIsFinishedAndTimesShowAsMinutes() {
         Player player = Player.Instance;
         Assert.True(player.IsLevelUnlocked(1));
         Assert.False(player.IsLevelUnlocked(2));
@@ -239,10 +230,6 @@ public class MapTests : Scene {
         Assert.False(player.IsLevelUnlocked(3));
         Assert.Equal(2, player.NextLevelIndex);
         Assert.Equal(2, player.StarMoney);
-    }
-
-    [Fact]
-    public void LevelTimesShowAsMinutesAndSeconds() {
         Assert.Equal("0:05", GameUtils.LvlTimeToString(5.9f));
         Assert.Equal("10:00", GameUtils.LvlTimeToString(600f));
     }

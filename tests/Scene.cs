@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -10,26 +11,26 @@ using Xunit;
 public class Heard : MonoBehaviour {
     public readonly List<string> names = new List<string>();
     public int Count(string name) { return names.FindAll(n => n == name).Count; }
-    void LvlGoldElapsed() { names.Add("LvlGoldElapsed"); }
-    void LvlElapsed() { names.Add("LvlElapsed"); }
-    void DayElapsed() { names.Add("DayElapsed"); }
-    void GameClockAbruptlyChanged() { names.Add("GameClockAbruptlyChanged"); }
-    void GoalManagerInitialized() { names.Add("GoalManagerInitialized"); }
-    void AllGoalsDone() { names.Add("AllGoalsDone"); }
-    void GoalReengaged() { names.Add("GoalReengaged"); }
-    void TimeIsUp() { names.Add("TimeIsUp"); }
-    void LevelExitting() { names.Add("LevelExitting"); }
-    void MapLevelButtonSelected() { names.Add("MapLevelButtonSelected"); }
-    void MapLevelButtonFired() { names.Add("MapLevelButtonFired"); }
-    void ChapterChanged() { names.Add("ChapterChanged"); }
-    void NewGearOnMap() { names.Add("NewGearOnMap"); }
-    void GearToRewardOnMap() { names.Add("GearToRewardOnMap"); }
-    void WorkerIdle() { names.Add("WorkerIdle"); }
-    void WorkersAdded() { names.Add("WorkersAdded"); }
-    void FoodAmountChanged() { names.Add("FoodAmountChanged"); }
+    void Add([CallerMemberName] string name = null) { names.Add(name); }
+    void LvlGoldElapsed() { Add(); }
+    void LvlElapsed() { Add(); }
+    void DayElapsed() { Add(); }
+    void GameClockAbruptlyChanged() { Add(); }
+    void GoalManagerInitialized() { Add(); }
+    void AllGoalsDone() { Add(); }
+    void GoalReengaged() { Add(); }
+    void TimeIsUp() { Add(); }
+    void LevelExitting() { Add(); }
+    void MapLevelButtonFired() { Add(); }
+    void ChapterChanged() { Add(); }
+    void NewGearOnMap() { Add(); }
+    void GearToRewardOnMap() { Add(); }
+    void WorkerIdle() { Add(); }
+    void WorkersAdded() { Add(); }
+    void FoodAmountChanged() { Add(); }
 }
 
-/// <summary>Each test builds its objects on the stand-in engine; all are gone after it.</summary>
+/// <summary>Each test's objects on the stand-in engine, all gone after it.</summary>
 public abstract class Scene : IDisposable {
     protected readonly StringWriter log = new StringWriter();
     private readonly List<GameObject> made = new List<GameObject>();
@@ -44,6 +45,7 @@ public abstract class Scene : IDisposable {
     }
 
     public void Dispose() {
+        if (ObjectManager.Initialized) ObjectManager.Workers.RemoveAllWorkers();
         foreach (GameObject go in made) UnityEngine.Object.Destroy(go);
         Engine.SceneBuilder = null;
         Application.LoadLevel("Empty");
@@ -74,7 +76,7 @@ public abstract class Scene : IDisposable {
         for (float t = 0f; t < seconds - 0.001f; t += 0.1f) Engine.Frame(0.1f);
     }
 
-    /// <summary>What MasterLevel and a level scene hold: managers, prefabs and a Shack at home.</summary>
+    /// <summary>What MasterLevel and a level hold, with a Shack at home.</summary>
     protected ObjectManager BuildLevel(int workers, bool queueable = true) {
         ObjectManager objects = Add<ObjectManager>("Master");
         GameObject go = objects.gameObject;
@@ -109,7 +111,6 @@ public abstract class Scene : IDisposable {
         return vertex;
     }
 
-    /// <summary>A harvest item that costs a worker (and wood) and gives food.</summary>
     protected ResourceItem Item(GraphVertex vertex, int wood = 0, int food = 1) {
         ResourceItem item = Add<ResourceItem>("Item");
         item.actionType = WORKER_ACTION_TYPE.HARVEST_EASY;
