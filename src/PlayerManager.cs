@@ -22,11 +22,11 @@ public class PlayerManager : MonoBehaviour {
     private void Awake() {
         if (instance == null) {
             instance = this;
+            Player.Instance = File.Exists(PlayerFile) ? LoadPlayer() : new Player();
         }
         else {
             Debug.LogError("There can NOT be more than one PlayerManager in the scene!");
         }
-        Player.Instance = File.Exists(PlayerFile) ? LoadPlayer() : new Player();
     }
 
     private void OnDestroy() {
