@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class GameClockData : MonoBehaviour {
@@ -14,9 +15,9 @@ public class GameClockData : MonoBehaviour {
     private void Start() {
         // float.Parse throws if a key is missing or its value is not a number, and no limits are
         // then applied.
-        lvlGoldTime = float.Parse(DataProvider.Lvls.GetValue(goldTimeKey));
-        additionalSilverTimePrecentage = float.Parse(DataProvider.Lvls.GetValue(silverTimeKey));
-        developersTime = float.Parse(DataProvider.Lvls.GetValue(developersTimeKey));
+        lvlGoldTime = float.Parse(DataProvider.Lvls.GetValue(goldTimeKey), CultureInfo.InvariantCulture);
+        additionalSilverTimePrecentage = float.Parse(DataProvider.Lvls.GetValue(silverTimeKey), CultureInfo.InvariantCulture);
+        developersTime = float.Parse(DataProvider.Lvls.GetValue(developersTimeKey), CultureInfo.InvariantCulture);
 
         // Setting gold time first and the share second means RecalculateLvlTime ends with both new
         // values.

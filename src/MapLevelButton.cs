@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 [RequireComponent(typeof(TBTap))]
@@ -85,7 +86,7 @@ public class MapLevelButton : MonoBehaviour
     private void RefresTootTipWindow(Transform tTW)
     {
         // float.Parse throws if this DataProvider entry is not a number.
-        float developerTime = float.Parse(DataProvider.Lvls.GetValue("developersTimeLvl" + levelIndex));
+        float developerTime = float.Parse(DataProvider.Lvls.GetValue("developersTimeLvl" + levelIndex), CultureInfo.InvariantCulture);
 
         LevelResult res = Player.Instance.GetLevelResult(levelIndex);
         // An unfinished level shows "---" as its time.

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -73,6 +74,7 @@ public class LevelTests : Scene {
         data.goldTimeKey = "goldTimeLvl7";
         data.silverTimeKey = "silverTimeLvl7";
         data.developersTimeKey = "developersTimeLvl7";
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Play(0.1f);
         Assert.Equal(150f, clock.LvlTime);
         Assert.Equal(180f, levelManager.DevelopersTime);
