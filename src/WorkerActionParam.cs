@@ -62,7 +62,10 @@ public class WorkerActionParam : MonoBehaviour
         // don't compound: 4 s at multiplier 0.5 is always 2 s. A TimeToPerform set after Start is
         // replaced by this baseline when the spell ends.
         originalTimeToPerform = TimeToPerform;
+	}
 
+	private void OnEnable()
+	{
 		NotificationCenter.DefaultCenter.AddObserver(gameObject, "FastHarvestSpellStarted");
 		NotificationCenter.DefaultCenter.AddObserver(gameObject, "FastHarvestSpellEnded");
 	}

@@ -242,6 +242,8 @@ public class LevelTests : Scene {
         spell.transform.parent = wizard.transform;
         spell.duration = 1f;
         Play(0.1f);
+        harvest.enabled = false;
+        harvest.enabled = true;
         spell.SendMessage("OnTap");
         Assert.Equal(2f, harvest.TimeToPerform);
         Assert.Equal(4f, mine.TimeToPerform);
