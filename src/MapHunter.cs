@@ -23,7 +23,7 @@ public class MapHunter : MonoBehaviour
 	{
 		// Once the target is at least epsilon away on x, a hunt starts after huntDelay.
 		// huntInitiated stops a second coroutine from starting meanwhile.
-		if(!huntInitiated)
+		if(!huntInitiated && target != null)
 		{
 			if(!isCloseEnough(epsilon))
 			{

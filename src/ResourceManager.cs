@@ -164,11 +164,12 @@ public class ResourceManager : MonoBehaviour
             return;
         }
 
-        // Adds every amount back whatever the container's ResourceType is.
-        Food += source.RequirementsContainer.Food;
-        Wood += source.RequirementsContainer.Wood;
-        Gold += source.RequirementsContainer.Gold;
-        Mana += source.RequirementsContainer.Mana;
+        // Undoes ApplyRequirements: an OUT container's amounts come back, an IN one's are taken.
+        int sign = source.RequirementsContainer.ResourceType == RESOURCE_REFLOW_TYPE.OUT ? 1 : -1;
+        Food += sign * source.RequirementsContainer.Food;
+        Wood += sign * source.RequirementsContainer.Wood;
+        Gold += sign * source.RequirementsContainer.Gold;
+        Mana += sign * source.RequirementsContainer.Mana;
     }
     #endregion
 
