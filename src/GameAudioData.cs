@@ -22,7 +22,7 @@ public class GameAudioData : MonoBehaviour {
     }
 
     private void OnDestroy() {
-        instance = null;
+        if (instance == this) instance = null;
     }
 
 }

@@ -83,7 +83,7 @@ public class GameClock : MonoBehaviour {
 	}
 
 	private void OnDestroy() {
-		instance = null;
+		if (instance == this) instance = null;
 	}
 
 

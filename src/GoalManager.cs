@@ -33,7 +33,7 @@ public class GoalManager : MonoBehaviour {
 	}
 
 	private void OnDestroy() {
-		instance = null;
+		if (instance == this) instance = null;
 	}
 
 	private void Start () {

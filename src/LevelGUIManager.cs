@@ -14,6 +14,6 @@ public class LevelGUIManager : MonoBehaviour {
     }
 
     private void OnDestroy() {
-        instance = null;
+        if (instance == this) instance = null;
     }
 }

@@ -59,7 +59,7 @@ public class LevelManager : MonoBehaviour {
     }
 
     private void OnDestroy() {
-        instance = null;
+        if (instance == this) instance = null;
     }
 
     private void OnEnable() {

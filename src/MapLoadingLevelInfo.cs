@@ -27,7 +27,7 @@ public class MapLoadingLevelInfo : MonoBehaviour {
     }
 
     private void OnDestroy() {
-        instance = null;
+        if (instance == this) instance = null;
     }
 
     public string LevelToLoad {

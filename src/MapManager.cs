@@ -219,7 +219,7 @@ public class MapManager : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		instance = null;
+		if (instance == this) instance = null;
 	}
 
 	private void Start () 

@@ -48,6 +48,6 @@ public class ObjectManager : MonoBehaviour {
     }
 
     private void OnDestroy() {
-        instance = null;
+        if (instance == this) instance = null;
     }
 }

@@ -30,7 +30,7 @@ public class PlayerManager : MonoBehaviour {
     }
 
     private void OnDestroy() {
-        instance = null;
+        if (instance == this) instance = null;
     }
 
     /// <summary>

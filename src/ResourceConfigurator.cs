@@ -32,7 +32,7 @@ public class ResourceConfigurator : MonoBehaviour {
     }
 
     private void OnDestroy() {
-        instance = null;
+        if (instance == this) instance = null;
     }
 
     private void CheckParams() {

@@ -20,7 +20,7 @@ public class Shack : MonoBehaviour {
     }
 
     private void OnDestroy() {
-        instance = null;
+        if (instance == this) instance = null;
     }
 
     private void Start() {

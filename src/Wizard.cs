@@ -20,7 +20,7 @@ public class Wizard : MonoBehaviour {
     }
 
     private void OnDestroy() {
-        instance = null;
+        if (instance == this) instance = null;
     }
 
     public void CancelAllSpellEffects() {
