@@ -33,14 +33,14 @@ public class LvlLoader : MonoBehaviour {
         NotificationCenter.DefaultCenter.RemoveObserver(gameObject, "ContentLoaded");
     }
 
-    private void LoadingProgressChanged(NotificationCenter.Notification notificaion) {
-        LoadingProgressBean data = (LoadingProgressBean)notificaion.Data;
+    private void LoadingProgressChanged(NotificationCenter.Notification notification) {
+        LoadingProgressBean data = (LoadingProgressBean)notification.Data;
         // Content progress starts where the scene load stopped, so 0.5 progress with 0.9 gives 0.1
         // + 0.45 = 0.55.
         progress.sliderValue = thisLoadingPerc + inLevelLoadingPerc * data.Progress;
     }
 
-    private void ContentLoaded(NotificationCenter.Notification notificaion) {
+    private void ContentLoaded(NotificationCenter.Notification notification) {
         progress.sliderValue = 1f;
     }
 

@@ -26,7 +26,7 @@ public class MapLevelButton : MonoBehaviour
 
         if (toolTipSimple != null)
         {
-            toolTipSimple.toolTipWindowRefresher = RefresTootTipWindow;
+            toolTipSimple.toolTipWindowRefresher = RefreshToolTipWindow;
         }
 
         // A locked level gets no collider, so it can't be tapped. UnlockAllCheat re-evaluates
@@ -83,7 +83,7 @@ public class MapLevelButton : MonoBehaviour
     }
     #endregion
 
-    private void RefresTootTipWindow(Transform tTW)
+    private void RefreshToolTipWindow(Transform toolTipWindow)
     {
         // float.Parse throws if this DataProvider entry is not a number.
         float developerTime = float.Parse(DataProvider.Lvls.GetValue("developersTimeLvl" + levelIndex), CultureInfo.InvariantCulture);
@@ -94,6 +94,6 @@ public class MapLevelButton : MonoBehaviour
         string devTime = GameUtils.LvlTimeToString(developerTime);
         string levelIndexStr = Languages.Instance.GetLocalizedValue("tooltip_title_bestTimes") + " " + levelIndex;
 
-        tTW.GetComponent<ToolTipWindow>().RefreshBestTimes(levelIndexStr, Player.Instance.Name, myTime, devTime);
+        toolTipWindow.GetComponent<ToolTipWindow>().RefreshBestTimes(levelIndexStr, Player.Instance.Name, myTime, devTime);
     }
 }
