@@ -109,13 +109,11 @@ public class RequestDispatcher : MonoBehaviour {
     }
 
     public void DispatchRequest(LevelControl.ILevelControlRequestSource request) {
-        int num = 0;
         if (!request.Requirements) {
             return;
         }
-        num = request.RequirementsContainer.Workers;
         // Only 0 or 1 worker per request is handled; larger needs are refused with an error.
-        if (num > 1) {
+        if (request.RequirementsContainer.Workers > 1) {
             Debug.LogError("Requirement for more than 1 worker is NOT supported! If you need it, ask for it.");
             return;
         }
