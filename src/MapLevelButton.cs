@@ -66,7 +66,7 @@ public class MapLevelButton : MonoBehaviour
 
         // The first tap selects the button, and a tap on the already selected button loads its
         // level.
-        if (!(MapManager.Instance.SelectedMapLevelButton == this))
+        if (MapManager.Instance.SelectedMapLevelButton != this)
         {
             MapManager.Instance.SelectedMapLevelButton = this;
         }
